@@ -138,10 +138,16 @@ namespace KBpPapreBD.Tests
         public void LaSesionCaidaPideIngresarDeNuevo()
         {
             var papre = Conectar();
+            var otra = Conectar();
             host.Close();
             host = Program.Abrir(puerto);
             var ex = Assert.Throws<COMException>(() => papre.BuscarFechaServidor());
             Assert.Contains("El tiempo de inactividad ha sido superado", ex.Message);
+            object salida;
+            string error;
+            Assert.Equal(1, otra.ProgramLogin(new object[] { "ana", "secreto" }, out salida, out error));
+            Assert.Null(salida);
+            Assert.NotEmpty(error);
         }
 
         [Fact]

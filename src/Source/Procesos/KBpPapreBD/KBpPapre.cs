@@ -295,9 +295,9 @@ namespace KBpPapreBD
             }
             catch (TimeoutException Excep)
             {
-                p_data_out = 0;
+                p_data_out = null;
                 p_txtError = Excep.Message;
-                return 0;
+                return 1;
             }
             catch (Exception Excep)
             {
