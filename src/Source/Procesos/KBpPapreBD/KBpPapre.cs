@@ -53,6 +53,8 @@ namespace KBpPapreBD
             g_valueA = valueA;
             g_valueB = valueB;
 
+            if (this.com != null)
+                ((System.ServiceModel.IClientChannel)this.com).Abort();
             this.com = new ServiceWrapper<IKBpPapreWCF>(valueA, valueB).Channel;
         }
 
