@@ -9,7 +9,7 @@ namespace KactusDiscovery
         public ServiceWrapper(string valueA, string valueB)
         {
             var direccion = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name.Substring(1));
-            Channel = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), direccion).CreateChannel();
+            Channel = new ChannelFactory<T>(new NetTcpBinding(), direccion).CreateChannel();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace KactusServer
         public static ServiceHost Abrir(string puerto)
         {
             var host = new ServiceHost(typeof(KBpPapreWCF));
-            host.AddServiceEndpoint(typeof(IKBpPapreWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/KBpPapreWCF");
+            host.AddServiceEndpoint(typeof(IKBpPapreWCF), new NetTcpBinding(), "net.tcp://localhost:" + puerto + "/KBpPapreWCF");
             host.Open();
             return host;
         }
