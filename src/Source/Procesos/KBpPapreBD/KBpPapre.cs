@@ -10,7 +10,7 @@ namespace KBpPapreBD
     [Guid("4366D9E5-2C9D-4B7A-8F20-BCB33196CF3E")]
     public interface IKBpPapre
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string puerto);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();
@@ -31,8 +31,8 @@ namespace KBpPapreBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
 
 
 
@@ -43,19 +43,19 @@ namespace KBpPapreBD
 
         private void InicializaServer()
         {
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_servidor, g_puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) != 0)
                 throw (new COMException(g_Txterror));
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string puerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = servidor;
+            g_puerto = puerto;
 
             if (this.com != null)
                 ((System.ServiceModel.IClientChannel)this.com).Abort();
-            this.com = new ServiceWrapper<IKBpPapreWCF>(valueA, valueB).Channel;
+            this.com = new ServiceWrapper<IKBpPapreWCF>(servidor, puerto).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
