@@ -77,7 +77,7 @@ namespace KBpPapreBD
             {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
-            catch (System.ServiceModel.CommunicationException ex)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 object resultado = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
@@ -119,7 +119,7 @@ namespace KBpPapreBD
             {
                 throw (new COMException(Excep.Message));
             }
-            catch (System.ServiceModel.CommunicationException Excep)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref arr, ref OwnerData);
@@ -154,7 +154,7 @@ namespace KBpPapreBD
             {
                 throw (new COMException(Excep.Message));
             }
-            catch (System.ServiceModel.CommunicationException Excep)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_DataRequest(ProviderName, argumentos);
@@ -179,7 +179,7 @@ namespace KBpPapreBD
             {
                 throw new COMException(Excep.Message);
             }
-            catch (System.ServiceModel.CommunicationException Excep)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetProviderNames();
@@ -204,7 +204,7 @@ namespace KBpPapreBD
             {
                 throw (new COMException(Excep.Message));
             }
-            catch (System.ServiceModel.CommunicationException Excep)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_GetParams(ProviderName, ref OwnerData);
@@ -229,7 +229,7 @@ namespace KBpPapreBD
             {
                 throw (new COMException(Excep.Message));
             }
-            catch (System.ServiceModel.CommunicationException Excep)
+            catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
                 return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
