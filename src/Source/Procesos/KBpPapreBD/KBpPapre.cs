@@ -102,7 +102,7 @@ namespace KBpPapreBD
             if (Params is DBNull)
                 Params = "";
             object[] arr;
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
                 arr = (object[])Params;
             else
             {
@@ -290,10 +290,7 @@ namespace KBpPapreBD
             }
             catch (System.ServiceModel.CommunicationException Excep)
             {
-                if (((System.ServiceModel.IClientChannel)com).State != System.ServiceModel.CommunicationState.Opened)
-                    throw new COMException(Excep.Message);
-                else
-                    throw new COMException(Excep.Message);
+                throw new COMException(Excep.Message);
             }
             catch (TimeoutException Excep)
             {
