@@ -425,8 +425,7 @@ namespace KBpPapreBD
             try
             {
                 object[] arrEnt = (object[])pDataIN;
-                int resultado = com.GenerarRMT(arrEnt);
-                return resultado;
+                return com.GenerarRMT(arrEnt);
             }
             catch (System.ServiceModel.FaultException Excep)
             {
